@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace DemoExtendedBoundFields
+{
+    public partial class App : Application
+    {
+    }
+}

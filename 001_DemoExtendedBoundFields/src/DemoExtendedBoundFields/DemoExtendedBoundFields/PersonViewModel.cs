@@ -1,0 +1,24 @@
+using System.Windows;
+using System.Windows.Controls;
+
+using ValidationFramework;
+using ValidationFramework.Models;
+using ValidationFramework.ExtendedBoundField;
+using ValidationFramework.ExtendedBoundField.Validation;
+using ValidationFramework.ExtendedBoundField.Sanitization;
+
+using DemoExtendedBoundFields.Models;
+using DemoExtendedBoundFields.TempDataClasses;
+
+namespace DemoExtendedBoundFields.ViewModels
+{
+    public class PersonViewModel : EntityViewModel<PersonModel>
+    {
+
+        public PersonViewModel(DemoExtendedBoundFields.TempDataClasses.Person p)
+        {
+            MyModel = new PersonModel(p);
+        }
+
+    }
+}

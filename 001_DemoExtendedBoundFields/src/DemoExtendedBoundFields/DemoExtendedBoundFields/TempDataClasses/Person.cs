@@ -1,0 +1,8 @@
+namespace DemoExtendedBoundFields.TempDataClasses
+{
+    public class Person
+    {
+        public string FirstName { get; set; }
+        public string LastName { get; set; }
+    }
+}
