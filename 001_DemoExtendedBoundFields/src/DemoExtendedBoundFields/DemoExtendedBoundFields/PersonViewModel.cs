@@ -17,7 +17,7 @@ namespace DemoExtendedBoundFields.ViewModels
 
         public PersonViewModel(DemoExtendedBoundFields.TempDataClasses.Person p)
         {
-            MyModel = new PersonModel(p);
+            ViewModelEntityBase(new PersonModel(p));
         }
 
     }
