@@ -159,6 +159,7 @@ namespace DemoExtendedBoundFields.Tests
             Assert.Equal(0, plain.Compare(ab, new ObservableCollection<string> { "b", "a" }));
             Assert.Equal(-1, plain.Compare(ab, new ObservableCollection<string> { "a" }));
             Assert.Equal(-1, plain.Compare(ab, new ObservableCollection<string> { "a", "B" }));
+            Assert.Equal(-1, plain.Compare(new ObservableCollection<string> { "a", "a" }, ab));
             Assert.Equal(0, caseless.Compare(ab, new ObservableCollection<string> { "B", "A" }));
         }
 
@@ -166,17 +167,18 @@ namespace DemoExtendedBoundFields.Tests
         public void PropertyChangedCanBeSubscribedAndUnsubscribed()
         {
             ExtendedBoundField<string> field = new ExtendedBoundField<string>("a", "Name", "");
-            int count = 0;
-            PropertyChangedEventHandler handler = (s, e) => count++;
+            List<string> raised = new List<string>();
+            PropertyChangedEventHandler handler = (s, e) => raised.Add(e.PropertyName);
 
             field.PropertyChanged += handler;
             field.Value = "b";
-            int seen = count;
+            int seen = raised.Count;
             field.PropertyChanged -= handler;
             field.Value = "c";
 
-            Assert.True(seen > 0);
-            Assert.Equal(seen, count);
+            // IsChanged is raised even with no ValueChangedHandler subscribed
+            Assert.Contains("IsChanged", raised);
+            Assert.Equal(seen, raised.Count);
         }
 
         [Fact]

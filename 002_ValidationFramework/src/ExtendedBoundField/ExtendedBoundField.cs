@@ -131,8 +131,9 @@ namespace ValidationFramework.ExtendedBoundField
                     if (null != ValueChangedHandler)
                     {
                         this.ValueChangedHandler(this, new ValueChangedEventArgs(ValueChangedEventArgs.ValueChangeState.Original, this.Key));
-                        OnPropertyChanged("IsChanged");
                     }
+
+                    OnPropertyChanged("IsChanged");
                 }
 
                 if (!changedPriorToValue && IsChanged)
@@ -141,8 +142,9 @@ namespace ValidationFramework.ExtendedBoundField
                     if (null != ValueChangedHandler)
                     {
                         this.ValueChangedHandler(this, new ValueChangedEventArgs(ValueChangedEventArgs.ValueChangeState.Changed, this.Key));
-                        OnPropertyChanged("IsChanged");
                     }
+
+                    OnPropertyChanged("IsChanged");
                 }
 
                 if (priorState && !nowState)

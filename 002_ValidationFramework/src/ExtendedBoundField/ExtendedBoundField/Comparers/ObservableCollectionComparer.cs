@@ -55,6 +55,9 @@ namespace ValidationFramework.ExtendedBoundField.Comparers
                 return -1;
             }
 
+            // each item of y may match only one item of x
+            bool[] matched = new bool[y.Count];
+
             for (int i = 0; i < x.Count; i++)
             {
                 T item1 = x[i];
@@ -62,6 +65,9 @@ namespace ValidationFramework.ExtendedBoundField.Comparers
 
                 for (int j = 0; j < y.Count; j++)
                 {
+                    if (matched[j])
+                        continue;
+
                     T item2 = y[j];
 
                     if (_itemComparer == null)
@@ -69,6 +75,7 @@ namespace ValidationFramework.ExtendedBoundField.Comparers
                         if (item1.Equals(item2))
                         {
                             found = true;
+                            matched[j] = true;
                             break;
                         }
                     }
@@ -77,6 +84,7 @@ namespace ValidationFramework.ExtendedBoundField.Comparers
                         if (_itemComparer.Compare(item1, item2) == 0)
                         {
                             found = true;
+                            matched[j] = true;
                             break;
                         }
                     }
