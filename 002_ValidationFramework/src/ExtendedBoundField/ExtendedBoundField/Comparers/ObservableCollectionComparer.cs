@@ -66,7 +66,9 @@ namespace ValidationFramework.ExtendedBoundField.Comparers
                 for (int j = 0; j < y.Count; j++)
                 {
                     if (matched[j])
+                    {
                         continue;
+                    }
 
                     T item2 = y[j];
 
