@@ -43,7 +43,7 @@ namespace ValidationFramework
                 {
                     oldHandler = _propertyChangedHandler;
                     PropertyChangedEventHandler newHandler = (PropertyChangedEventHandler)Delegate.Combine(
-                        (Delegate)oldHandler, (Delegate)value);
+                        oldHandler, value);
                     assumedHandler = System.Threading.Interlocked.CompareExchange<PropertyChangedEventHandler>(ref _propertyChangedHandler, newHandler, oldHandler);
                 } while (assumedHandler != oldHandler);
             }
@@ -56,7 +56,7 @@ namespace ValidationFramework
                 {
                     oldHandler = _propertyChangedHandler;
                     PropertyChangedEventHandler newHandler = (PropertyChangedEventHandler)Delegate.Remove(
-                        (Delegate)oldHandler, (Delegate)value);
+                        oldHandler, value);
                     assumedHandler = System.Threading.Interlocked.CompareExchange<PropertyChangedEventHandler>(ref _propertyChangedHandler, newHandler, oldHandler);
                 } while (assumedHandler != oldHandler);
             }

@@ -21,7 +21,7 @@ namespace ValidationFramework.ExtendedBoundField
     /// <typeparam name="T">The type of the parameter you are decorating</typeparam>
     public class ExtendedBoundField<T> : ObservableObject
     {
-        #region Event Definischens
+        #region Event Definitions
 
         /// <summary>
         /// An event to hook into to be alerted about the state of the error condition in

@@ -144,7 +144,7 @@ namespace DemoExtendedBoundFields.ViewModels
             return false;
         }
 
-        public void ViewModelEntityBase(T entityModel)
+        public void AttachModel(T entityModel)
         {
             MyModel = entityModel;
             MyModel.PropertyChanged += new System.ComponentModel.PropertyChangedEventHandler(OnModelPropertyChanged);

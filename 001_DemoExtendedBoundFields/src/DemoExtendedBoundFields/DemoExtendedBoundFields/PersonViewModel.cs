@@ -17,7 +17,7 @@ namespace DemoExtendedBoundFields.ViewModels
 
         public PersonViewModel(DemoExtendedBoundFields.TempDataClasses.Person p)
         {
-            ViewModelEntityBase(new PersonModel(p));
+            AttachModel(new PersonModel(p));
         }
 
     }

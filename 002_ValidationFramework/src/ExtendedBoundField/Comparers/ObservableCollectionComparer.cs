@@ -35,10 +35,10 @@ namespace ValidationFramework.ExtendedBoundField.Comparers
         /// <summary>
         /// A constructor to receive a comparer to use as the _itemComparer and use it instaed of the "Equals" check.
         /// </summary>
-        /// <param name="_c">The comparer to use on objects in the list</param>
-        public ObservableCollectionComparer(Comparer<T> _c)
+        /// <param name="itemComparer">The comparer to use on objects in the list</param>
+        public ObservableCollectionComparer(Comparer<T> itemComparer)
         {
-            _itemComparer = _c;
+            _itemComparer = itemComparer;
         }
 
         /// <summary>
