@@ -27,7 +27,7 @@ namespace DemoExtendedBoundFields.ViewModels
         void RollBackValues();
     }
 
-    public class EntityViewModel<T> : ObservableObject, IEntityViewModel where T : ValidationFramework.Models.ModelBase
+    public class EntityViewModel<T> : ObservableObject, IEntityViewModel where T : ModelBase
     {
         private bool _isSelected = false;
         private bool _isOpen = false;

@@ -15,7 +15,7 @@ namespace DemoExtendedBoundFields.ViewModels
     public class PersonViewModel : EntityViewModel<PersonModel>
     {
 
-        public PersonViewModel(DemoExtendedBoundFields.TempDataClasses.Person p)
+        public PersonViewModel(Person p)
         {
             AttachModel(new PersonModel(p));
         }

@@ -7,10 +7,10 @@ using ValidationFramework.ExtendedBoundField.Sanitization;
 
 namespace DemoExtendedBoundFields.Models
 {
-    public class PersonModel : ValidationFramework.Models.EntityModel<DemoExtendedBoundFields.TempDataClasses.Person>
+    public class PersonModel : ValidationFramework.Models.EntityModel<Person>
     {
-        private ValidationFramework.ExtendedBoundField.ExtendedBoundField<string> _FirstName;
-        public ValidationFramework.ExtendedBoundField.ExtendedBoundField<string> FirstName
+        private ExtendedBoundField<string> _FirstName;
+        public ExtendedBoundField<string> FirstName
         {
             get
             {
@@ -37,8 +37,8 @@ namespace DemoExtendedBoundFields.Models
             }
         }
 
-        private ValidationFramework.ExtendedBoundField.ExtendedBoundField<string> _LastName;
-        public ValidationFramework.ExtendedBoundField.ExtendedBoundField<string> LastName
+        private ExtendedBoundField<string> _LastName;
+        public ExtendedBoundField<string> LastName
         {
             get
             {
@@ -65,7 +65,7 @@ namespace DemoExtendedBoundFields.Models
             }
         }
 
-        public PersonModel(DemoExtendedBoundFields.TempDataClasses.Person p)
+        public PersonModel(Person p)
         {
             MyEntity = p;
 
